@@ -46,7 +46,7 @@ namespace BELSANIA.Controllers.Admin
             return View( db.Users.ToList());
         }
         [HttpPost]
-        public ActionResult AddHotel(Hotel hotel)
+        public ActionResult AddHotel(Models.Hotel hotel)
         {
             if (Session["User"] == null)
             { return RedirectToAction("Index", "Home"); }
@@ -101,7 +101,7 @@ namespace BELSANIA.Controllers.Admin
             return View(db.Hotels.Find(id));
         }
         [HttpPost]
-        public ActionResult EditHotel(Hotel hotel)
+        public ActionResult EditHotel(Models.Hotel hotel)
         {
             if (Session["User"] == null)
             { return RedirectToAction("Index", "Home"); }
@@ -228,7 +228,7 @@ namespace BELSANIA.Controllers.Admin
             {
                 return RedirectToAction("Index");
             }
-            Hotel h = (db.Hotels.Find(id));
+            Models.Hotel h = (db.Hotels.Find(id));
             db.Hotels.Remove(h);
             db.SaveChanges();
             return RedirectToAction("Hotels", "Hotel");
