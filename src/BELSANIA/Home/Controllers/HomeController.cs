@@ -107,7 +107,7 @@ namespace BELSANIA.Home.Controllers
                     HttpPostedFileBase file = Request.Files[i];
                     if (file.FileName != "")
                     {
-                        file.SaveAs(Server.MapPath("~\\Content\\SiteImages\\" + file.FileName));
+                        file.SaveAs(Server.MapPath("~/Content/SiteImages/" + file.FileName));
 
                         u.profilePic = file.FileName;
                     }
@@ -136,7 +136,7 @@ namespace BELSANIA.Home.Controllers
                     HttpPostedFileBase file = Request.Files[i];
                     if (file.FileName != "")
                     {
-                        file.SaveAs(Server.MapPath("~\\Content\\SiteImages\\" + file.FileName));
+                        file.SaveAs(Server.MapPath("~/Content/SiteImages/" + file.FileName));
 
                         u.profilePic = file.FileName;
                     }
