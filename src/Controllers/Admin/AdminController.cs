@@ -65,7 +65,7 @@ namespace BELSANIA.Controllers.Admin
                     if (file.FileName != "")
                     {
                         string fileName = Path.GetFileName(file.FileName);
-                        file.SaveAs(Server.MapPath("~\\Content\\SiteImages\\" + fileName));
+                        file.SaveAs(Server.MapPath("~/Content/SiteImages/" + fileName));
                         hotel.picturePath = fileName;
                     }
                     else
@@ -118,7 +118,7 @@ namespace BELSANIA.Controllers.Admin
                     if (file.FileName != "")
                     {
                         string fileName = Path.GetFileName(file.FileName);
-                        file.SaveAs(Server.MapPath("~\\Content\\SiteImages\\" + fileName));
+                        file.SaveAs(Server.MapPath("~/Content/SiteImages/" + fileName));
                         hotel.picturePath = fileName;
                     }
                     else
