@@ -5,6 +5,7 @@ import requests
 
 URL = os.environ["URL"]
 SITE = os.environ["SITE"]
+NO_PICTURE = {"picture": ("", b"")}
 
 
 def db(sql, *args):

@@ -1,9 +1,8 @@
 import requests
-from conftest import SITE, URL, add_user, db, login
+from conftest import NO_PICTURE, SITE, URL, add_user, db, login
 
 FORM = {"firstName": "Nina", "lastName": "Brown", "username": "nina", "email": "nina@mail.test", "password": "secret",
         "secQ": "City?", "secA": "Oslo", "age": "25"}
-NO_PICTURE = {"picture": ("", b"")}
 
 
 def test_sign_up_stores_the_user_and_the_picture():
