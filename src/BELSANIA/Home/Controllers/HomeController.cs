@@ -58,7 +58,7 @@ namespace BELSANIA.Home.Controllers
             try
             {
                 MailMessage mail = new MailMessage();
-                SmtpClient SmtpServer = new SmtpClient("smtp.gmail.com");
+                SmtpClient SmtpServer = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["SmtpHost"]);
 
                 mail.From = new MailAddress("info@hotelsite.example");
                 mail.To.Add("info@hotelsite.example");
