@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# ./run.sh       builds the site and serves it on http://127.0.0.1:$PORT/ (default 8080) until stopped.
+# ./run.sh       builds the site and serves it on http://127.0.0.1:$PORT/ (default 8080) until stopped,
+#                with the mail stand-in on 127.0.0.1:587 writing messages into .run/mail/.
 # ./run.sh test  builds it, serves a copy of it on a fresh database and runs the tests against it.
 set -e
 cd "$(dirname "$0")"
@@ -11,7 +12,7 @@ if [ "$1" = test ]; then
     rm -f "$site/App_Data/belsania.db"
 fi
 PORT=${PORT:-8080}
-mkdir -p "$work"
+mkdir -p "$work/mail"
 [ -f "$site/App_Data/belsania.db" ] || sqlite3 "$site/App_Data/belsania.db" < "$site/App_Data/schema.sql"
 cat > "$work/nginx.conf" <<CONF
 daemon off; pid $work/nginx.pid; error_log $work/error.log;
@@ -27,13 +28,18 @@ http {
     }
 }
 CONF
+openssl req -x509 -newkey rsa:2048 -nodes -subj /CN=localhost -addext subjectAltName=DNS:localhost \
+    -keyout "$work/key.pem" -out "$work/cert.pem" 2>/dev/null
+# cert-sync adds a certificate before it drops the old one of the same name, which shares its file: run it twice.
+for i in 1 2; do cert-sync --user "$work/cert.pem" > /dev/null; done
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
+node stubs/smtp/server.js "$work" "$work/mail" &
 fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:$((PORT + 1000)) &
 nginx -e "$work/error.log" -c "$work/nginx.conf" &
 for i in $(seq 60); do curl -sf -o /dev/null http://127.0.0.1:$PORT/ && break; sleep 2; done
 echo "BELSANIA is on http://127.0.0.1:$PORT/"
 if [ "$1" = test ]; then
-    SITE=$site URL=http://127.0.0.1:$PORT python3 -m pytest -q tests
+    MAIL_DIR=$work/mail SITE=$site URL=http://127.0.0.1:$PORT python3 -m pytest -q tests
 else
     wait
 fi
