@@ -1,6 +1,5 @@
-// Stand-in for an Entity Framework 6 store provider for SQLite (none that runs here is served).
-// It runs over Mono's own ADO.NET provider Mono.Data.Sqlite and turns only the command trees that
-// this site's queries, inserts, updates and deletes make into SQLite SQL.
+// Stand-in for an Entity Framework 6 store provider for SQLite. It runs over Mono's own ADO.NET provider
+// Mono.Data.Sqlite and turns only the command trees that this site's queries, inserts, updates and deletes make into SQL.
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
