@@ -32,7 +32,7 @@ openssl req -x509 -newkey rsa:2048 -nodes -subj /CN=localhost -addext subjectAlt
     -keyout "$work/key.pem" -out "$work/cert.pem" 2>/dev/null
 # cert-sync adds a certificate before it drops the old one of the same name, which shares its file: run it twice.
 for i in 1 2; do cert-sync --user "$work/cert.pem" > /dev/null; done
-trap 'kill $(jobs -p) 2>/dev/null' EXIT
+trap 'kill $(jobs -p) 2>/dev/null; [ "$1" != test ] || rm -rf "$work"' EXIT
 node stubs/smtp/server.js "$work" "$work/mail" &
 fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:$((PORT + 1000)) &
 nginx -e "$work/error.log" -c "$work/nginx.conf" &
