@@ -46,10 +46,13 @@ def test_email_user_name_and_secret_answer_checks():
     assert get("CheckSecretAnswer", UserName="ghost", secretQ="Pet?", secretA="Rex") == "No"
 
 
-def test_update_profile_changes_the_database_and_the_menu():
-    uid = add_user("olga")
+def test_update_profile_changes_the_database_and_the_menu_of_its_owner_only():
+    uid, other = add_user("olga"), add_user("pavel")
     session = login("olga")
+    assert session.get(URL + "/Home/EditProfile/%d" % other, allow_redirects=False).headers["Location"] == "/"
     form = dict(FORM, Id=uid, username="olga", email="olga@mail.test", lastName="Smith", status="Active", type="User", profilePic="profile.jpg")
+    requests.post(URL + "/Home/UpdateProfile", data=form, files=NO_PICTURE)
+    assert db("SELECT lastName FROM Users WHERE Id = ?", uid) == [("Lee",)]
     page = session.post(URL + "/Home/UpdateProfile", data=form, files=NO_PICTURE).text
     assert db("SELECT firstName, lastName, profilePic FROM Users WHERE Id = ?", uid) == [("Nina", "Smith", "profile.jpg")]
     assert "Nina Smith" in page

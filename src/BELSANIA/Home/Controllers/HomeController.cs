@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Mail;
@@ -45,7 +46,7 @@ namespace BELSANIA.Home.Controllers
         
         public ActionResult EditProfile(int id=-1)
         {
-            if (id == -1)
+            if (id == -1 || (Session["User"] as User)?.Id != id)
                 return RedirectToAction("Index");
             ViewBag.Action = "Index";
             return View(db.Users.Find(id));
@@ -107,9 +108,10 @@ namespace BELSANIA.Home.Controllers
                     HttpPostedFileBase file = Request.Files[i];
                     if (file.FileName != "")
                     {
-                        file.SaveAs(Server.MapPath("~/Content/SiteImages/" + file.FileName));
+                        string fileName = Path.GetFileName(file.FileName);
+                        file.SaveAs(Server.MapPath("~/Content/SiteImages/" + fileName));
 
-                        u.profilePic = file.FileName;
+                        u.profilePic = fileName;
                     }
                     else
                     {
@@ -129,6 +131,9 @@ namespace BELSANIA.Home.Controllers
         public ActionResult UpdateProfile(User u)
         {
             ViewBag.Action = "SignUp";
+            if ((Session["User"] as User)?.Id != u.Id)
+                return RedirectToAction("Index");
+            u.type = ((User)Session["User"]).type;
             if (ModelState.IsValid)
             {
                 for (int i = 0; i < Request.Files.Count; i++)
@@ -136,9 +141,10 @@ namespace BELSANIA.Home.Controllers
                     HttpPostedFileBase file = Request.Files[i];
                     if (file.FileName != "")
                     {
-                        file.SaveAs(Server.MapPath("~/Content/SiteImages/" + file.FileName));
+                        string fileName = Path.GetFileName(file.FileName);
+                        file.SaveAs(Server.MapPath("~/Content/SiteImages/" + fileName));
 
-                        u.profilePic = file.FileName;
+                        u.profilePic = fileName;
                     }
                     else if (u.profilePic == null)
                     {
