@@ -24,7 +24,7 @@ def hotel_page(username):
 
 def test_reservation_is_stored_and_leads_back_to_the_hotel():
     session, page, hid, uid = hotel_page("vera")
-    form = {"user.Id": uid, "Id": hid, "Name": "Vera", "Date1": "2027-01-05", "Date2": "2027-01-08", "Children": "1",
+    form = {"Id": hid, "Name": "Vera", "Date1": "2027-01-05", "Date2": "2027-01-08", "Children": "1",
             "Adults": "2", "Message": "Late arrival"}
     assert all('name="%s"' % name in page for name in form)
     r = session.post(URL + "/Hotel/Reserve", data=form, allow_redirects=False)
@@ -35,10 +35,10 @@ def test_reservation_is_stored_and_leads_back_to_the_hotel():
 
 def test_comment_is_stored_with_todays_date_and_shows_on_the_hotel_page():
     session, page, hid, uid = hotel_page("ivan")
-    form = {"user.Id": uid, "Id": hid, "user.firstName": "Ivan", "user.lastName": "Petrov", "com.comment1": "Lovely view", "rating": "4"}
+    form = {"Id": hid, "com.comment1": "Lovely view", "rating": "4"}
     assert all('name="%s"' % name in page for name in form)
     page = session.post(URL + "/Hotel/Comment", data=form).text
     today = datetime.date.today().strftime("%m/%d/%y")
     assert db("SELECT cid, firstName, lastName, comment1, rating, date FROM Comments WHERE hid = ?", hid) == [
-        (uid, "Ivan", "Petrov", "Lovely view", 4, today)]
+        (uid, "Ann", "Lee", "Lovely view", 4, today)]
     assert "Lovely view" in page

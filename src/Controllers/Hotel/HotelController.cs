@@ -39,7 +39,7 @@ namespace BELSANIA.Controllers.Hotel
         public ActionResult Reserve()
         {
             Reservation u = new Reservation();
-            u.cid = int.Parse(Request["user.Id"]);
+            u.cid = ((User)Session["User"]).Id;
             u.hid = int.Parse(Request["Id"]);
             
             u.name = Request["Name"];
@@ -58,10 +58,11 @@ namespace BELSANIA.Controllers.Hotel
         public ActionResult Comment()
         {
             Comment u = new Comment();
-            u.cid = int.Parse(Request["user.Id"]);
+            User user = (User)Session["User"];
+            u.cid = user.Id;
             u.hid = int.Parse(Request["Id"]);
-            u.firstName = Request["user.firstName"];
-            u.lastName = Request["user.lastName"];
+            u.firstName = user.firstName;
+            u.lastName = user.lastName;
             u.comment1 = Request["com.comment1"];
             u.rating = int.Parse(Request["rating"]);
             u.date = DateTime.Today.ToString("MM/dd/yy");
