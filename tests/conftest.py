@@ -1,4 +1,5 @@
 import os
+import re
 import sqlite3
 
 import requests
@@ -26,6 +27,10 @@ def add_user(username, type="User", status="Active"):
     db("INSERT INTO Users (firstName, lastName, username, email, password, secQ, secA, profilePic, status, type, age)"
        " VALUES ('Ann', 'Lee', ?, ?, 'pw1', 'Pet?', 'Rex', 'profile.jpg', ?, ?, 30)", username, username + "@mail.test", status, type)
     return db("SELECT max(Id) FROM Users")[0][0]
+
+
+def token(page):
+    return re.search('__RequestVerificationToken" type="hidden" value="([^"]*)', page).group(1)
 
 
 def login(username, password="pw1"):

@@ -1,6 +1,6 @@
 import pytest
 import requests
-from conftest import NO_PICTURE, SITE, URL, add_hotel, add_user, db, login
+from conftest import NO_PICTURE, SITE, URL, add_hotel, add_user, db, login, token
 
 HOTEL = {"name": "Pine Lodge", "description": "Forest rooms", "MaxPrice": "70-120", "city": "Mogilev", "address": "Wood St 3",
          "phoneNumber": "333", "faxNo": "444", "adminRating": "5"}
@@ -22,17 +22,20 @@ def test_add_hotel_stores_it_with_its_picture_and_refuses_a_name_with_digits(adm
     assert db("SELECT * FROM Hotels WHERE name = 'Hotel 42'") == []
 
 
-def test_edit_hotel_changes_it(admin):
+def test_edit_hotel_changes_it_and_keeps_its_picture(admin):
     hid = add_hotel("Old Mill", "Lida")
-    assert 'value="Old Mill"' in admin.get(URL + "/Admin/EditHotel/%d" % hid).text
-    admin.post(URL + "/Admin/EditHotel/%d" % hid, data=dict(HOTEL, Id=hid, name="New Mill"), files=NO_PICTURE)
-    assert db("SELECT name, city FROM Hotels WHERE Id = ?", hid) == [("New Mill", "Mogilev")]
+    db("UPDATE Hotels SET picturePath = 'mill.jpg' WHERE Id = ?", hid)
+    page = admin.get(URL + "/Admin/EditHotel/%d" % hid).text
+    assert 'value="Old Mill"' in page and 'value="mill.jpg"' in page
+    admin.post(URL + "/Admin/EditHotel/%d" % hid, data=dict(HOTEL, Id=hid, name="New Mill", picturePath="mill.jpg"), files=NO_PICTURE)
+    assert db("SELECT name, city, picturePath FROM Hotels WHERE Id = ?", hid) == [("New Mill", "Mogilev", "mill.jpg")]
 
 
 def test_delete_hotel_removes_it(admin):
     hid = add_hotel("Gone Inn", "Lida")
-    assert "Gone Inn" in admin.get(URL + "/Admin/DeleteHotel/%d" % hid).text
-    admin.get(URL + "/Admin/ConfirmDeleteHotel/%d" % hid)
+    page = admin.get(URL + "/Admin/DeleteHotel/%d" % hid).text
+    assert "Gone Inn" in page
+    admin.post(URL + "/Admin/ConfirmDeleteHotel/%d" % hid, data={"__RequestVerificationToken": token(page)})
     assert db("SELECT * FROM Hotels WHERE Id = ?", hid) == []
 
 
@@ -48,8 +51,11 @@ def test_block_and_activate_a_user(admin):
 
 def test_delete_user_removes_them(admin):
     uid = add_user("zoya")
-    assert "zoya" in admin.get(URL + "/Admin/DeleteUser/%d" % uid).text
+    page = admin.get(URL + "/Admin/DeleteUser/%d" % uid).text
+    assert "zoya" in page
     admin.get(URL + "/Admin/ConfirmDeleteUser/%d" % uid)
+    assert db("SELECT username FROM Users WHERE Id = ?", uid) == [("zoya",)]
+    admin.post(URL + "/Admin/ConfirmDeleteUser/%d" % uid, data={"__RequestVerificationToken": token(page)})
     assert db("SELECT * FROM Users WHERE Id = ?", uid) == []
 
 

@@ -108,7 +108,7 @@ namespace BELSANIA.Controllers.Admin
             if (!((User)Session["User"]).type.Equals("Admin"))
             { return RedirectToAction("Index", "Home"); }
 
-            hotel.picturePath = "hotel3.jpg";
+            hotel.picturePath = hotel.picturePath ?? "hotel3.jpg";
             if (ModelState.IsValid)
             {
                 for (int i = 0; i < Request.Files.Count; i++)
@@ -123,7 +123,7 @@ namespace BELSANIA.Controllers.Admin
                     }
                     else
                     {
-                        hotel.picturePath = "hotel3.jpg";
+                        hotel.picturePath = hotel.picturePath ?? "hotel3.jpg";
                     }
 
                 }
@@ -218,6 +218,7 @@ namespace BELSANIA.Controllers.Admin
             return View(db.Users.Find(id));
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult ConfirmDeleteHotel(int id = -1)
         {
             if (Session["User"] == null)
@@ -234,6 +235,7 @@ namespace BELSANIA.Controllers.Admin
             return RedirectToAction("Hotels", "Hotel");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult ConfirmDeleteUser(int id = -1)
         {
             if (Session["User"] == null)
