@@ -229,7 +229,7 @@ namespace BELSANIA.Controllers.Admin
             {
                 return RedirectToAction("Index");
             }
-            Models.Hotel h = (db.Hotels.Find(id));
+            Models.Hotel h = db.Hotels.Find(id);
             db.Hotels.Remove(h);
             db.SaveChanges();
             return RedirectToAction("Hotels", "Hotel");
@@ -246,8 +246,8 @@ namespace BELSANIA.Controllers.Admin
             {
                 return RedirectToAction("Index");
             }
-            User h = (db.Users.Find(id));
-            db.Users.Remove(h);
+            User u = db.Users.Find(id);
+            db.Users.Remove(u);
             db.SaveChanges();
             return RedirectToAction("BlockUnBlockUser");
         }

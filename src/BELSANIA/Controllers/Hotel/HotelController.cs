@@ -19,8 +19,7 @@ namespace BELSANIA.Controllers.Hotel
             {
                 string search = Request["search"];
 
-              List<Models.Hotel> hot= db.Hotels.Where(x =>  x.city==search).ToList();
-                return View(hot);
+                return View(db.Hotels.Where(x =>  x.city==search).ToList());
 
 
             }
@@ -38,38 +37,38 @@ namespace BELSANIA.Controllers.Hotel
         [HttpPost]
         public ActionResult Reserve()
         {
-            Reservation u = new Reservation();
-            u.cid = ((User)Session["User"]).Id;
-            u.hid = int.Parse(Request["Id"]);
+            Reservation reservation = new Reservation();
+            reservation.cid = ((User)Session["User"]).Id;
+            reservation.hid = int.Parse(Request["Id"]);
             
-            u.name = Request["Name"];
-            u.checkin = Request["Date1"];
-            u.checkout = Request["Date2"];
-            u.children = int.Parse(Request["Children"]);
-            u.adults = int.Parse(Request["Adults"]);
-            u.message = Request["Message"];
+            reservation.name = Request["Name"];
+            reservation.checkin = Request["Date1"];
+            reservation.checkout = Request["Date2"];
+            reservation.children = int.Parse(Request["Children"]);
+            reservation.adults = int.Parse(Request["Adults"]);
+            reservation.message = Request["Message"];
 
-            db.Reservations.Add(u);
+            db.Reservations.Add(reservation);
             db.SaveChanges();
-            return RedirectToAction("Reservation", new { id = u.hid });
+            return RedirectToAction("Reservation", new { id = reservation.hid });
 
         }
         [HttpPost]
         public ActionResult Comment()
         {
-            Comment u = new Comment();
+            Comment comment = new Comment();
             User user = (User)Session["User"];
-            u.cid = user.Id;
-            u.hid = int.Parse(Request["Id"]);
-            u.firstName = user.firstName;
-            u.lastName = user.lastName;
-            u.comment1 = Request["com.comment1"];
-            u.rating = int.Parse(Request["rating"]);
-            u.date = DateTime.Today.ToString("MM/dd/yy");
-            db.Comments.Add(u);
+            comment.cid = user.Id;
+            comment.hid = int.Parse(Request["Id"]);
+            comment.firstName = user.firstName;
+            comment.lastName = user.lastName;
+            comment.comment1 = Request["com.comment1"];
+            comment.rating = int.Parse(Request["rating"]);
+            comment.date = DateTime.Today.ToString("MM/dd/yy");
+            db.Comments.Add(comment);
             db.SaveChanges();
             this.ViewBag.Action = "Index";
-            return RedirectToAction("Reservation", new { id =u.hid } );
+            return RedirectToAction("Reservation", new { id =comment.hid } );
         }
 
         
